@@ -241,10 +241,13 @@ namespace Mobile_Photo_Frame
 
 			progressBar1.Value=0;
 			progressBar1.Visible=true;
-            // Showing the form and pumping messages here lets the first Paint run. That Paint sets
-            // Current_pic_dis_size, which the frame thumbnail is sized against below.
+            // The first Paint sets Current_pic_dis_size, which the frame thumbnail is sized against
+            // below. Pumping messages does not run it while the form is still loading (Mono maps
+            // the window only after Load), so its layout is run here; the real Paint then finds
+            // the width unchanged.
             this.Visible = true;
 			Application.DoEvents();
+			Form2_Paint(this,null);
 
 			progressBar1.Value=30;
 			////////////////////////////////////////
@@ -515,12 +518,12 @@ namespace Mobile_Photo_Frame
 			if (Def_width==this.Width) return ; //if not a new width then exit
 			Def_width=this.Width;
 
-			frameList_Control1.Top=this.Height-frameList_Control1.Height; //移动频道表	
+			frameList_Control1.Top=this.ClientSize.Height-frameList_Control1.Height; //移动频道表	
 			frameList_Control1.Left=0;			
 
             Current_pic_dis_size.Width = this.Width;
             // This is the area above the frame list, which the frame thumbnail must fit in.
-            Current_pic_dis_size.Height = this.Height - frameList_Control1.Height; //计算当前能显示的最大size
+            Current_pic_dis_size.Height = this.ClientSize.Height - frameList_Control1.Height; //计算当前能显示的最大size
             frameList_Control1.Width = this.Width;
 
             pictureBox1.Top=0; //移动图片表
@@ -598,7 +601,7 @@ namespace Mobile_Photo_Frame
 			Cursor.Current=Cursors.WaitCursor;
 			//保留最后操作前的图片以便下次用
 
-			string image_path = GlobalClass.currentdir+"last_process.png";
+			string image_path = Path.Combine(GlobalClass.currentdir,"last_process.png");
 			try
 			{
 				

@@ -276,8 +276,9 @@ namespace Mobile_Photo_Frame
                 {
                     MessageBox.Show("读取原始图片出错1");				
 				
-                    // An unreadable photo sends the user back to the first step.
-                    menuItem1_Click_1(null,null);
+                    // An unreadable photo sends the user back to the first step, once Load has
+                    // returned: Mono cannot close a form that is still being shown.
+                    this.BeginInvoke(new EventHandler(menuItem1_Click_1));
                     return;
                 }
                 progressBar1.Value=70;			

@@ -80,12 +80,30 @@ namespace Mobile_Photo_Frame.Tests
 		}
 
 		[Fact]
+		public void Unreadable_photo_shows_the_message_and_goes_back_to_step_1()
+		{
+			string bad = Path.Combine(TempDir(), "bad.jpg");
+			File.WriteAllText(bad, "not a photo");
+
+			AnswerDialog();
+			Form2 preview = OpenPreview(bad);
+			bool step1_shown = false;
+			GlobalClass.Step1.VisibleChanged += delegate { step1_shown |= GlobalClass.Step1.Visible; };
+			PumpUntil(() => preview.IsDisposed);
+
+			Assert.True(preview.IsDisposed);
+			Assert.Equal("", GlobalClass.ori_filename);
+			Assert.True(step1_shown);
+		}
+
+		[Fact]
 		public void Clicking_the_second_thumbnail_recomposes_the_photo_in_that_frame_at_zoom_1()
 		{
 			Form2 preview = OpenPreview(Photo(Green));
 			Click(preview, "Zoom_in_default_Style_Image_Button1_Click");
 			FrameList_Control strip = Get<FrameList_Control>(preview, "frameList_Control1");
 
+			Assert.Equal(preview.ClientSize.Height, strip.Bottom);
 			Call(strip.Controls[1], "OnClick", EventArgs.Empty);
 
 			Bitmap shown = Shown(preview);

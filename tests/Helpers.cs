@@ -90,10 +90,10 @@ namespace Mobile_Photo_Frame.Tests
 		}
 
 		/// <summary>
-		/// Answers the next modal file dialog from a timer: types the path and accepts it, or
-		/// cancels when the path is null.
+		/// Answers the next modal dialog from a timer: a file dialog gets the path typed and
+		/// accepted; with no path the dialog (or a message box) is closed.
 		/// </summary>
-		public static void AnswerFileDialog(string path)
+		public static void AnswerDialog(string path = null)
 		{
 			Timer timer = new Timer();
 			timer.Interval = 100;
@@ -105,7 +105,7 @@ namespace Mobile_Photo_Frame.Tests
 					timer.Dispose();
 					if (path == null)
 					{
-						dialog.CancelButton.PerformClick();
+						dialog.Close();
 						return;
 					}
 					foreach (Control control in dialog.Controls)

@@ -38,12 +38,26 @@ namespace Mobile_Photo_Frame.Tests
 		}
 
 		[Fact]
+		public void Next_step_without_a_frame_shows_the_message_and_stays()
+		{
+			string programDir = TempDir();
+			Directory.CreateDirectory(Path.Combine(programDir, "Frame"));
+			Form2 preview = OpenPreview(Photo(Green), programDir);
+
+			AnswerDialog();
+			Click(preview, "menuItem2_Click");
+
+			Assert.False(preview.IsDisposed);
+			Assert.Null(Open<Form3>());
+		}
+
+		[Fact]
 		public void Save_writes_the_framed_photo_as_a_jpeg()
 		{
 			Click(OpenPreview(Photo(Green)), "menuItem2_Click");
 			string file = Path.Combine(TempDir(), "framed.jpg");
 
-			AnswerFileDialog(file);
+			AnswerDialog(file);
 			Click(Open<Form3>(), "menuItem2_Click");
 
 			using (Bitmap saved = new Bitmap(file))

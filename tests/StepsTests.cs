@@ -55,11 +55,11 @@ namespace Mobile_Photo_Frame.Tests
 			Click(step1, "Form1_Load");
 			Set(step1, "first_show", true);
 
-			AnswerFileDialog(null);
+			AnswerDialog();
 			Call(step1, "Form1_Paint", step1, null);
 			Assert.Null(Open<Form2>());
 
-			AnswerFileDialog(photo);
+			AnswerDialog(photo);
 			Call(step1, "Form1_Paint", step1, null);
 			Assert.Equal(photo, GlobalClass.ori_filename);
 			Assert.NotNull(Open<Form2>());

@@ -44,6 +44,22 @@ namespace Mobile_Photo_Frame.Tests
 		}
 
 		[Fact]
+		public void Zoom_stops_at_its_bounds_with_a_message()
+		{
+			Form2 preview = OpenPreview(Photo(Blue));
+
+			GlobalClass.Pic_mix_times = 3.75;
+			AnswerDialog();
+			Click(preview, "Zoom_in_default_Style_Image_Button1_Click");
+			Assert.Equal(3.75, GlobalClass.Pic_mix_times);
+
+			GlobalClass.Pic_mix_times = 0.15;
+			AnswerDialog();
+			Click(preview, "default_Style_Image_Button1_Click");
+			Assert.Equal(0.15, GlobalClass.Pic_mix_times);
+		}
+
+		[Fact]
 		public void Rotate_buttons_turn_the_photo_clockwise_and_counter_clockwise()
 		{
 			// The top-left quarter of the photo is red, the rest blue.

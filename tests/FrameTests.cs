@@ -10,10 +10,6 @@ namespace Mobile_Photo_Frame.Tests
 	// Jobs 5 and 6: reading frame files, the framed preview and picking another frame.
 	public class FrameTests : IDisposable
 	{
-		static readonly Color Green = Color.FromArgb(0, 200, 0);
-		static readonly Color LandscapeBorder = Color.FromArgb(139, 69, 19);
-		static readonly Color PortraitBorder = Color.FromArgb(0, 0, 128);
-
 		public void Dispose()
 		{
 			CloseAll();

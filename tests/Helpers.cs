@@ -15,6 +15,11 @@ namespace Mobile_Photo_Frame.Tests
 	{
 		const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
+		public static readonly Color Green = Color.FromArgb(0, 200, 0);
+		// The border colours of the shipped frames (src/Frame).
+		public static readonly Color LandscapeBorder = Color.FromArgb(139, 69, 19);
+		public static readonly Color PortraitBorder = Color.FromArgb(0, 0, 128);
+
 		public static T Get<T>(object target, string field)
 		{
 			return (T)target.GetType().GetField(field, Any).GetValue(target);

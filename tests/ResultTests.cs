@@ -11,9 +11,6 @@ namespace Mobile_Photo_Frame.Tests
 	// Jobs 11, 13 and 14: the next step's full-resolution composite, saving it, and the way back.
 	public class ResultTests : IDisposable
 	{
-		static readonly Color Green = Color.FromArgb(0, 200, 0);
-		static readonly Color FrameBorder = Color.FromArgb(139, 69, 19);
-
 		public void Dispose()
 		{
 			CloseAll();
@@ -30,7 +27,7 @@ namespace Mobile_Photo_Frame.Tests
 
 			Bitmap result = GlobalClass.Gobal_bitmap;
 			Assert.Equal(new Size(640, 480), result.Size);
-			Assert.Equal(FrameBorder.ToArgb(), result.GetPixel(5, 5).ToArgb());
+			Assert.Equal(LandscapeBorder.ToArgb(), result.GetPixel(5, 5).ToArgb());
 			Assert.Equal(Green.ToArgb(), result.GetPixel(320, 240).ToArgb());
 			Assert.True(File.Exists(kept));
 			Assert.True(preview.IsDisposed);

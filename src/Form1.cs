@@ -173,11 +173,13 @@ namespace Mobile_Photo_Frame
                 // no picture is loaded.
                 if (OpenPictureDialog1.FileName.Length==0)
                 {
+                    OpenPictureDialog1.Dispose();
                     ShowWindow(this.Handle, SW_MINIMIZE);
                     return;
                 }
 
                 load_pic_to_s2(OpenPictureDialog1.FileName);
+                OpenPictureDialog1.Dispose();
             }
 
         }

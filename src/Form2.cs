@@ -334,13 +334,15 @@ namespace Mobile_Photo_Frame
 					0,0,Thumb_Frame_Image.Width,Thumb_Frame_Image.Height,GraphicsUnit.Pixel,opacityImgAttr);
 
 				// The preview is replaced only after every drawing step succeeds. A failure caught
-				// below leaves the previous preview showing.
+				// below leaves the previous preview showing. The replaced preview is released.
+				Image Old_Mix_Image=pictureBox1.Image;
 				pictureBox1.Image= Mix_Image;
+				if (Old_Mix_Image!=null) Old_Mix_Image.Dispose();
 
 				Draw_Resource_Dispose(Mix_Image,null,null);
-				Draw_Resource_Dispose(Big_Frame_Trim_Image,null,null);
-				Draw_Resource_Dispose(null,Mix_G,null);
-				Draw_Resource_Dispose(null,Big_Frame_Trim_G,null);
+				Big_Frame_Trim_Image.Dispose();
+				Mix_G.Dispose();
+				Big_Frame_Trim_G.Dispose();
 			}
 			catch{}
 		}
@@ -367,6 +369,7 @@ namespace Mobile_Photo_Frame
 			int new_Width;
 			int new_Height;
 			
+			if (Thumb_Ori_Picture!=null) Thumb_Ori_Picture.Dispose();
 			Thumb_Ori_Picture=null;  
 			
 			double Pic_Frame_Zoom_ratio;
@@ -394,7 +397,7 @@ namespace Mobile_Photo_Frame
 			Ori_picture_G.DrawImage(Big_Ori_Picture,new Rectangle(0,0,new_Width,new_Height),
 			new Rectangle(0,0,Big_Ori_Picture.Width,Big_Ori_Picture.Height),GraphicsUnit.Pixel);
 
-			Draw_Resource_Dispose(null,Ori_picture_G,null);
+			Ori_picture_G.Dispose();
 
 		}
 		public void calculate_Pic_Ori_Position()//由于Frame的切割将原始图片的位置发生变化 需重新对原始图片相对于新的Frame位置进行计算
@@ -417,6 +420,8 @@ namespace Mobile_Photo_Frame
 		}
 		public void calculate_Pic_Ori_Zoom_times()
 		{
+			if (Big_Ori_Picture==null) return;
+
 			// Only the photo's longer side is matched to the same side of the opening. The other
 			// side may overflow or fall short of it.
 			if (Big_Ori_Picture.Width>Big_Ori_Picture.Height)
@@ -467,17 +472,23 @@ namespace Mobile_Photo_Frame
 				br.Close(); Frame_fs.Close();
 				return;
 			}
-			// Entry 0 holds "x,y,w,h" for the opening and entry 1 holds "r,g,b" for the
-			// transparent colour. A missing or non-numeric field throws here.
-			string framp_t_Rect = ff.get_text_info(Frame_fs, br, 0);
-			string[] framp_t_Rect_arry;
-			framp_t_Rect_arry = framp_t_Rect.Split(char.Parse(","));
-			Frame_Rect = new Rectangle(Convert.ToInt32(framp_t_Rect_arry[0]), Convert.ToInt32(framp_t_Rect_arry[1]), Convert.ToInt32(framp_t_Rect_arry[2]), Convert.ToInt32(framp_t_Rect_arry[3]));
-			string framp_t_tran_color = ff.get_text_info(Frame_fs, br, 1);
-			string[] framp_t_tran_color_arry;
-			framp_t_tran_color_arry = framp_t_tran_color.Split(char.Parse(","));
-			Frame_tran_color = Color.FromArgb(Convert.ToInt32(framp_t_tran_color_arry[0]), Convert.ToInt32(framp_t_tran_color_arry[1]), Convert.ToInt32(framp_t_tran_color_arry[2]));
-			br.Close(); Frame_fs.Close();
+			try
+			{
+				// Entry 0 holds "x,y,w,h" for the opening and entry 1 holds "r,g,b" for the
+				// transparent colour. A missing or non-numeric field throws here.
+				string framp_t_Rect = ff.get_text_info(Frame_fs, br, 0);
+				string[] framp_t_Rect_arry;
+				framp_t_Rect_arry = framp_t_Rect.Split(char.Parse(","));
+				Frame_Rect = new Rectangle(Convert.ToInt32(framp_t_Rect_arry[0]), Convert.ToInt32(framp_t_Rect_arry[1]), Convert.ToInt32(framp_t_Rect_arry[2]), Convert.ToInt32(framp_t_Rect_arry[3]));
+				string framp_t_tran_color = ff.get_text_info(Frame_fs, br, 1);
+				string[] framp_t_tran_color_arry;
+				framp_t_tran_color_arry = framp_t_tran_color.Split(char.Parse(","));
+				Frame_tran_color = Color.FromArgb(Convert.ToInt32(framp_t_tran_color_arry[0]), Convert.ToInt32(framp_t_tran_color_arry[1]), Convert.ToInt32(framp_t_tran_color_arry[2]));
+			}
+			finally
+			{
+				br.Close(); Frame_fs.Close();
+			}
 
             Load_Thumb_Ori_Frame(); //产生thumb格式的表框架
 		}
@@ -683,6 +694,7 @@ namespace Mobile_Photo_Frame
 		}
 		public void refresh_image()
 		{
+			if (GlobalClass.Current_Frmae_Files==null) return; //empty frame list: nothing to compose
 			// Picking a frame or restoring always starts again at zoom 1 with no pan.
 			GlobalClass.Pic_mix_times=1;
 			Point mp=new Point(0,0);

@@ -4,11 +4,12 @@
 // the form under a modal dialog at once when the dialog disables it, and Form1 opens the picker
 // on every paint, so a call made while a picker is open is cancelled at once.
 using System;
+using System.ComponentModel;
 using System.Windows.Forms;
 
 namespace Microsoft.WindowsMobile.Forms
 {
-	public class SelectPictureDialog
+	public class SelectPictureDialog : Component
 	{
 		public string Title { get; set; }
 		public bool CameraAccess { get; set; }

@@ -73,6 +73,12 @@ namespace Mobile_Photo_Frame.Tests
 
 			Assert.Null(Shown(preview));
 			Assert.Null(GlobalClass.Current_Frmae_Files);
+
+			// A new width repaints, and the toolbar stays usable, with nothing to compose.
+			preview.Width += 20;
+			Call(preview, "Form2_Paint", preview, null);
+			Click(preview, "Zoom_in_default_Style_Image_Button1_Click");
+			Assert.Null(Shown(preview));
 		}
 
 		[Fact]

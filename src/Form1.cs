@@ -52,7 +52,7 @@ namespace Mobile_Photo_Frame
             this.WM2003_SHOW_PANEL.Controls.Add(this.label1);
             this.WM2003_SHOW_PANEL.Controls.Add(this.documentList1);
             this.WM2003_SHOW_PANEL.Location = new System.Drawing.Point(3, 3);
-            this.WM2003_SHOW_PANEL.Name = "gzquargl";
+            this.WM2003_SHOW_PANEL.Name = "WM2003_SHOW_PANEL";
             this.WM2003_SHOW_PANEL.Size = new System.Drawing.Size(100, 100);
             this.WM2003_SHOW_PANEL.Visible = false;
             // 
@@ -60,7 +60,7 @@ namespace Mobile_Photo_Frame
             // 
             this.panel1.BackColor = System.Drawing.Color.Black;
             this.panel1.Location = new System.Drawing.Point(0, 18);
-            this.panel1.Name = "0, 18";
+            this.panel1.Name = "panel1";
             this.panel1.Size = new System.Drawing.Size(240, 1);
             // 
             // label1
@@ -68,7 +68,7 @@ namespace Mobile_Photo_Frame
             this.label1.BackColor = System.Drawing.Color.FromArgb(217, 204, 192);
             this.label1.ForeColor = System.Drawing.Color.Black;
             this.label1.Location = new System.Drawing.Point(0, 0);
-            this.label1.Name = "0, 0";
+            this.label1.Name = "label1";
             this.label1.Size = new System.Drawing.Size(240, 18);
             this.label1.Text = "0, 0";
             // 
@@ -77,7 +77,7 @@ namespace Mobile_Photo_Frame
             this.documentList1.Dock = System.Windows.Forms.DockStyle.None;
             this.documentList1.Filter = "*.jpg|*.jpg;*.gif;*.bmp|jpg(*.jpg)|*.jpg|gif(*.gif)|*.gif|bmp(*.bmp)|*.bmp";
             this.documentList1.Location = new System.Drawing.Point(0, 19);
-            this.documentList1.Name = "0, 19";
+            this.documentList1.Name = "documentList1";
             this.documentList1.SelectedDirectory = "";
             this.documentList1.Size = new System.Drawing.Size(240, 275);
             this.documentList1.TabIndex = 0;

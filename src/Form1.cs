@@ -113,7 +113,7 @@ namespace Mobile_Photo_Frame
             System.OperatingSystem osInfo = System.Environment.OSVersion;
             // The major version picks the branch in Form1_Paint: below 5 uses the file list,
             // otherwise the picker.
-            Current_OSver = Convert.ToInt32(osInfo.Version.Major.ToString());
+            Current_OSver = osInfo.Version.Major;
 
 
         }

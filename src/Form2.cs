@@ -142,7 +142,7 @@ namespace Mobile_Photo_Frame
 			this.Zoom_out_default_Style_Image_Button1.Name = "Zoom_out_default_Style_Image_Button1";
 			this.Zoom_out_default_Style_Image_Button1.Size = new System.Drawing.Size(22, 22);
 			this.Zoom_out_default_Style_Image_Button1.TabIndex = 1;
-			this.Zoom_out_default_Style_Image_Button1.Click += new System.EventHandler(this.default_Style_Image_Button1_Click);
+			this.Zoom_out_default_Style_Image_Button1.Click += new System.EventHandler(this.Zoom_out_default_Style_Image_Button1_Click);
 			// 
 			// panel2
 			// 
@@ -760,7 +760,7 @@ namespace Mobile_Photo_Frame
 		{
 
 		}
-		private void default_Style_Image_Button1_Click(object sender, System.EventArgs e)
+		private void Zoom_out_default_Style_Image_Button1_Click(object sender, System.EventArgs e)
 		{
 			Zoom_operate(-0.1);
 		}

@@ -38,7 +38,7 @@ namespace Mobile_Photo_Frame.Tests
 			Assert.Equal(1.1, GlobalClass.Pic_mix_times, 6);
 			Assert.Equal(Convert.ToInt32(fit * 1.1), ThumbWidth(preview));
 
-			Click(preview, "default_Style_Image_Button1_Click");
+			Click(preview, "Zoom_out_default_Style_Image_Button1_Click");
 			Assert.Equal(1.0, GlobalClass.Pic_mix_times, 6);
 			Assert.Equal(Convert.ToInt32(fit), ThumbWidth(preview));
 		}
@@ -55,7 +55,7 @@ namespace Mobile_Photo_Frame.Tests
 
 			GlobalClass.Pic_mix_times = 0.15;
 			AnswerDialog();
-			Click(preview, "default_Style_Image_Button1_Click");
+			Click(preview, "Zoom_out_default_Style_Image_Button1_Click");
 			Assert.Equal(0.15, GlobalClass.Pic_mix_times);
 		}
 

@@ -314,7 +314,7 @@ namespace Mobile_Photo_Frame
 				Big_Frame_Trim_G.FillRectangle(new SolidBrush(Color.White),0,0,Big_Frame_Trim_Image.Width,Big_Frame_Trim_Image.Height);
 				// Drawing the photo onto a canvas the size of the opening clips it to the opening.
 				// Positive or negative offsets only shift which part is visible.
-				Big_Frame_Trim_G.DrawImage(Thumb_Ori_Picture,Convert.ToInt32(Pic_Ori_Position.X),Convert.ToInt32(Pic_Ori_Position.Y));
+				Big_Frame_Trim_G.DrawImage(Thumb_Ori_Picture,Pic_Ori_Position.X,Pic_Ori_Position.Y);
 
 				Bitmap Mix_Image=new Bitmap(Thumb_Frame_Image.Width,Thumb_Frame_Image.Height);
 
@@ -478,11 +478,11 @@ namespace Mobile_Photo_Frame
 				// transparent colour. A missing or non-numeric field throws here.
 				string framp_t_Rect = ff.get_text_info(Frame_fs, br, 0);
 				string[] framp_t_Rect_arry;
-				framp_t_Rect_arry = framp_t_Rect.Split(char.Parse(","));
+				framp_t_Rect_arry = framp_t_Rect.Split(',');
 				Frame_Rect = new Rectangle(Convert.ToInt32(framp_t_Rect_arry[0]), Convert.ToInt32(framp_t_Rect_arry[1]), Convert.ToInt32(framp_t_Rect_arry[2]), Convert.ToInt32(framp_t_Rect_arry[3]));
 				string framp_t_tran_color = ff.get_text_info(Frame_fs, br, 1);
 				string[] framp_t_tran_color_arry;
-				framp_t_tran_color_arry = framp_t_tran_color.Split(char.Parse(","));
+				framp_t_tran_color_arry = framp_t_tran_color.Split(',');
 				Frame_tran_color = Color.FromArgb(Convert.ToInt32(framp_t_tran_color_arry[0]), Convert.ToInt32(framp_t_tran_color_arry[1]), Convert.ToInt32(framp_t_tran_color_arry[2]));
 			}
 			finally
@@ -697,9 +697,7 @@ namespace Mobile_Photo_Frame
 			if (GlobalClass.Current_Frmae_Files==null) return; //empty frame list: nothing to compose
 			// Picking a frame or restoring always starts again at zoom 1 with no pan.
 			GlobalClass.Pic_mix_times=1;
-			Point mp=new Point(0,0);
-
-			GlobalClass.Pic_Point=mp;
+			GlobalClass.Pic_Point=new Point(0,0);
 			// The old frame images are released before the next frame file replaces them.
 			if (Big_Frame_Image!=null) Big_Frame_Image.Dispose();
 			if (Thumb_Frame_Image!=null) Thumb_Frame_Image.Dispose();

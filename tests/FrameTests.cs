@@ -7,7 +7,7 @@ using static Mobile_Photo_Frame.Tests.Helpers;
 
 namespace Mobile_Photo_Frame.Tests
 {
-	// Jobs 5 and 6: reading frame files, the framed preview and picking another frame.
+	// Reading frame files, the framed preview and picking another frame.
 	public class FrameTests : IDisposable
 	{
 		public void Dispose()

@@ -8,7 +8,7 @@ using static Mobile_Photo_Frame.Tests.Helpers;
 
 namespace Mobile_Photo_Frame.Tests
 {
-	// Jobs 11, 13 and 14: the next step's full-resolution composite, saving it, and the way back.
+	// The next step's full-resolution composite, saving it, and the way back.
 	public class ResultTests : IDisposable
 	{
 		public void Dispose()

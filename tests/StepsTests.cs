@@ -9,7 +9,7 @@ using static Mobile_Photo_Frame.Tests.Helpers;
 
 namespace Mobile_Photo_Frame.Tests
 {
-	// Jobs 1 to 4: the start, the start screen, and choosing a photo with the picker or the file list.
+	// The start, the start screen, and choosing a photo with the picker or the file list.
 	public class StepsTests : IDisposable
 	{
 		public void Dispose()

@@ -6,7 +6,7 @@ using static Mobile_Photo_Frame.Tests.Helpers;
 
 namespace Mobile_Photo_Frame.Tests
 {
-	// Jobs 7 to 10 and 12: zoom, rotate, restore, pan and leaving the preview.
+	// Zoom, rotate, restore, pan and leaving the preview.
 	public class ToolbarTests : IDisposable
 	{
 		static readonly Color Blue = Color.FromArgb(0, 0, 255);
